@@ -179,7 +179,7 @@ namespace OneWireIO.Tests
             {
                 Assert.False(form.RunScript(
                     "// read the ROM, then skip it",
-                    "<STD> RP 33 [2D] [B1] [36] [07] [00] [00] [00] [79] ",
+                    "<STD> RP 33 [2D] [B1] [36] [07] [00] [00] [00] [79]",
                     "<OVR> RN <STD> RP CC [1] [??] 44 <SP_ON> <DELAY5> <SP_OFF> "));
                 Assert.Contains("// Script Result: SUCCESS", form.Log());
                 Assert.True(form.RunScript("<STD> RP 33 [2C] "));
