@@ -2170,7 +2170,8 @@ namespace OneWireIO
 
         private void menuItem33_Click(object sender, System.EventArgs e)
         {
-            oneWireIOTextBox.SelectAll();
+            // SelectAll() selects nothing under Mono when the log ends with a line break
+            oneWireIOTextBox.Select(0, oneWireIOTextBox.TextLength);
             oneWireIOTextBox.Copy();
         }
 

@@ -173,6 +173,20 @@ namespace OneWireIO.Tests
         }
 
         [Fact]
+        public void FileMenuCopiesTheWholeLogToTheClipboardAndClearsIt()
+        {
+            using (OneWireIO form = Open(Rom2))
+            {
+                form.Press("button1");
+                Assert.EndsWith("\n", form.Log());
+                form.Get<MenuItem>("menuItem33").PerformClick();
+                Assert.Equal(form.Log().Replace("\r", ""), Clipboard.GetText().Replace("\r", ""));
+                form.Get<MenuItem>("menuItem34").PerformClick();
+                Assert.Equal("", form.Log());
+            }
+        }
+
+        [Fact]
         public void ScriptsInTheLogNotationRunRepeatAndHideTheLog()
         {
             using (OneWireIO form = Open(Rom2))
