@@ -14,12 +14,9 @@ namespace DalSemi.OneWire.Adapter
 
     public class PortAdapter : IDisposable
     {
-        private enum PowerLevel { Normal, StrongPullup, Break }
-
         private readonly string adapterName;
         private readonly string portName;
         private readonly List<OneWireDevice> devices;
-        private PowerLevel power = PowerLevel.Normal;
 
         internal PortAdapter(string adapterName, string portName, List<OneWireDevice> devices)
         {
@@ -97,17 +94,11 @@ namespace DalSemi.OneWire.Adapter
                 buffer[i] = (byte)TouchByte(buffer[i]);
         }
 
-        public void StartPowerDelivery(OWPowerStart start)
-        {
-            power = PowerLevel.StrongPullup;
-        }
+        // The bus's power level changes no answer of the devices, so it is not kept.
+        public void StartPowerDelivery(OWPowerStart start) { }
 
-        public void SetPowerNormal()
-        {
-            power = PowerLevel.Normal;
-        }
+        public void SetPowerNormal() { }
 
-        // The pulses end by themselves and leave the power level as it was.
         public void Start7VPulse(OWPowerStart start) { }
 
         public bool StartProgramPulse(OWPowerStart start)
@@ -117,7 +108,6 @@ namespace DalSemi.OneWire.Adapter
 
         public void StartBreak()
         {
-            power = PowerLevel.Break;
             foreach (OneWireDevice device in devices)
                 device.Break();
         }
