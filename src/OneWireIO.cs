@@ -474,12 +474,13 @@ namespace OneWireIO
                 key = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(@"SOFTWARE\Maxim Integrated Products\OneWireAPI.NET\OneWireIO");
 
             // Values are written in order, and a throw skips everything after it, including the
-            // MRU list and key.Close(). The Port line throws when no port is selected.
+            // MRU list and key.Close(). With no port selected, the last saved port is kept.
             try
             {
                 // write defaults
                 key.SetValue("Adapter", adapterCombo.SelectedIndex.ToString());
-                key.SetValue("Port", portCombo.Items[portCombo.SelectedIndex]);
+                if (portCombo.SelectedIndex >= 0)
+                    key.SetValue("Port", portCombo.Items[portCombo.SelectedIndex]);
                 key.SetValue("AutoOpen", (this.autoOpenCheck.Checked ? 1 : 0).ToString());
                 key.SetValue("Resume", (checkResume.Checked ? 1 : 0).ToString());
                 key.SetValue("SelectMethod", comboSelectMethod.SelectedIndex.ToString());
