@@ -2158,8 +2158,9 @@ namespace OneWireIO
         private void label1_Click(object sender, EventArgs e)
         {
             string clip = "";
-            // Needs at least two lines in the log.
-            clip = oneWireIOTextBox.Lines[0] + Environment.NewLine + oneWireIOTextBox.Lines[1];
+            // The log's first two lines, or as many as it has.
+            clip = String.Join(Environment.NewLine, oneWireIOTextBox.Lines, 0,
+                               Math.Min(2, oneWireIOTextBox.Lines.Length));
             Clipboard.SetDataObject(clip, true);
         }
 
