@@ -3661,12 +3661,23 @@ namespace OneWireIO
         /// Replays a text script written in the log's own notation, so a log saved with Save Script
         /// can be run again. Each line is either a // comment or space-separated tokens dispatched
         /// on their first character: R resets, &lt;...&gt; is a control tag, [..] reads and checks,
-        /// and hex digits write. Returns true when any check failed or any line threw.
+        /// and hex digits write. Returns true when the file could not be read, any check failed or
+        /// any line threw.
         /// </summary>
         private bool RunScript(string file)
         {
             bool error = false;
-            string[] lines = File.ReadAllLines(file);
+            string[] lines = new string[0];
+            try
+            {
+                lines = File.ReadAllLines(file);
+            }
+            catch (Exception ex)
+            {
+                // a script that can't be read fails like a line that throws
+                statusWrite("<<" + ex.Message + ">>", ERROR_COLOR);
+                error = true;
+            }
             statusWriteLN("", COMMENT_COLOR);
             statusWriteLN("//------------------------------------------------------------------------------------", COMMENT_COLOR);
             statusWriteLN("// Running Script (" + DateTime.Now + "): " + file, COMMENT_COLOR);
