@@ -309,7 +309,7 @@ namespace OneWireIO
 
 
                 // Match ROM, used directly or as the overdrive method, needs a ROM from the device
-                // list. A change here runs checkBox1_CheckedChanged, which does not search because
+                // list. A change here runs checkSearchROM_CheckedChanged, which does not search because
                 // the adapter field is still null.
                 if (comboSelectMethod.SelectedIndex == 0 || (comboOverdrive.SelectedIndex == 0 && checkOverdrive.Checked))
                 {
@@ -921,7 +921,7 @@ namespace OneWireIO
             this.searchROMNextButton.Size = new System.Drawing.Size(152, 24);
             this.searchROMNextButton.TabIndex = 23;
             this.searchROMNextButton.Text = "Reset - Search-ROM (next)";
-            this.searchROMNextButton.Click += new System.EventHandler(this.button1_Click_1);
+            this.searchROMNextButton.Click += new System.EventHandler(this.searchROMNextButton_Click);
             // 
             // label19
             // 
@@ -977,7 +977,7 @@ namespace OneWireIO
             this.tabControl.SelectedIndex = 0;
             this.tabControl.Size = new System.Drawing.Size(496, 568);
             this.tabControl.TabIndex = 26;
-            this.tabControl.SelectedIndexChanged += new System.EventHandler(this.tabControl1_SelectedIndexChanged);
+            this.tabControl.SelectedIndexChanged += new System.EventHandler(this.tabControl_SelectedIndexChanged);
             // 
             // setupTab
             // 
@@ -1088,7 +1088,7 @@ namespace OneWireIO
             this.checkSearchROM.Size = new System.Drawing.Size(408, 32);
             this.checkSearchROM.TabIndex = 42;
             this.checkSearchROM.Text = "Use Search-ROM to find first available DS2431 (Recommended)";
-            this.checkSearchROM.CheckedChanged += new System.EventHandler(this.checkBox1_CheckedChanged);
+            this.checkSearchROM.CheckedChanged += new System.EventHandler(this.checkSearchROM_CheckedChanged);
             // 
             // textOverdriveDirections
             // 
@@ -1125,7 +1125,7 @@ namespace OneWireIO
             this.comboOverdrive.Size = new System.Drawing.Size(152, 21);
             this.comboOverdrive.TabIndex = 39;
             this.comboOverdrive.Visible = false;
-            this.comboOverdrive.SelectedIndexChanged += new System.EventHandler(this.comboBox2_SelectedIndexChanged);
+            this.comboOverdrive.SelectedIndexChanged += new System.EventHandler(this.comboOverdrive_SelectedIndexChanged);
             // 
             // checkOverdrive
             // 
@@ -1235,7 +1235,7 @@ namespace OneWireIO
             this.buttonOpenAdapter.Size = new System.Drawing.Size(120, 32);
             this.buttonOpenAdapter.TabIndex = 34;
             this.buttonOpenAdapter.Text = "Open Adapter/Port";
-            this.buttonOpenAdapter.Click += new System.EventHandler(this.button1_Click);
+            this.buttonOpenAdapter.Click += new System.EventHandler(this.buttonOpenAdapter_Click);
             // 
             // portCombo
             // 
@@ -1255,7 +1255,7 @@ namespace OneWireIO
             this.textAdapterPartNum.ReadOnly = true;
             this.textAdapterPartNum.Size = new System.Drawing.Size(96, 16);
             this.textAdapterPartNum.TabIndex = 32;
-            this.textAdapterPartNum.TextChanged += new System.EventHandler(this.textBox4_TextChanged);
+            this.textAdapterPartNum.TextChanged += new System.EventHandler(this.textAdapterPartNum_TextChanged);
             // 
             // textBox3
             // 
@@ -2182,18 +2182,18 @@ namespace OneWireIO
 
         }
 
-        private void textBox4_TextChanged(object sender, EventArgs e)
+        private void textAdapterPartNum_TextChanged(object sender, EventArgs e)
         {
 
         }
-        private void comboBox2_SelectedIndexChanged(object sender, EventArgs e)
+        private void comboOverdrive_SelectedIndexChanged(object sender, EventArgs e)
         {
             // Overdrive Match ROM needs a ROM from the device list, so Search-ROM is forced on.
             if (comboOverdrive.SelectedIndex == 0 && !checkSearchROM.Checked)
                 checkSearchROM.Checked = true;
         }
 
-        private void tabControl1_SelectedIndexChanged(object sender, EventArgs e)
+        private void tabControl_SelectedIndexChanged(object sender, EventArgs e)
         {
             // Leaving Setup requires an open adapter. Setting index 0 re-enters this handler,
             // which then passes the check.
@@ -2272,7 +2272,7 @@ namespace OneWireIO
 
         }
 
-        private void button1_Click(object sender, System.EventArgs e)
+        private void buttonOpenAdapter_Click(object sender, System.EventArgs e)
         {
             OpenAdapterPort();
         }
@@ -2403,7 +2403,7 @@ namespace OneWireIO
                 checkSearchROM.Checked = true;
         }
 
-        private void checkBox1_CheckedChanged(object sender, System.EventArgs e)
+        private void checkSearchROM_CheckedChanged(object sender, System.EventArgs e)
         {
             this.comboDeviceList.Visible = checkSearchROM.Checked;
             this.textDevice.Visible = checkSearchROM.Checked;
@@ -3396,7 +3396,7 @@ namespace OneWireIO
             }
         }
 
-        private void button1_Click_1(object sender, EventArgs e)
+        private void searchROMNextButton_Click(object sender, EventArgs e)
         {
             byte[] cmd = FromHex(searchCommandText.Text);
             if (cmd.Length < 1)
