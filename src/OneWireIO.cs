@@ -23,7 +23,7 @@ namespace OneWireIO
         #endregion
 
         private System.Windows.Forms.Button resetButton;
-        private System.Windows.Forms.Label label1;
+        private System.Windows.Forms.Label labelReadBytes;
 
 
         private string AppTitle = "1-Wire IO Evaluation Program";
@@ -45,32 +45,32 @@ namespace OneWireIO
         private byte[] selectedDevice;
         private System.Windows.Forms.TabPage tabRaw;
         private System.Windows.Forms.StatusBar StatusBar;
-        private System.Windows.Forms.MenuItem menuItem33;
+        private System.Windows.Forms.MenuItem menuItemCopyLog;
         private System.Windows.Forms.StatusBarPanel AdapterStatus;
         private System.Windows.Forms.StatusBarPanel Status;
         private System.Windows.Forms.TabPage setupTab;
         private System.Windows.Forms.Button touchByteButton;
         private System.Windows.Forms.RichTextBox oneWireIOTextBox;
-        private System.Windows.Forms.TextBox textBox1;
-        private System.Windows.Forms.TextBox textBox2;
-        private System.Windows.Forms.TextBox textBox3;
+        private System.Windows.Forms.TextBox textAdapterType;
+        private System.Windows.Forms.TextBox textPartNumber;
+        private System.Windows.Forms.TextBox textPort;
         private System.Windows.Forms.ComboBox adapterCombo;
         private System.Windows.Forms.TextBox textAdapterPartNum;
         private System.Windows.Forms.ComboBox portCombo;
         private System.Windows.Forms.TextBox textAdapterOpen;
-        private System.Windows.Forms.TextBox textBox4;
+        private System.Windows.Forms.TextBox textStatus;
         private System.Windows.Forms.NumericUpDown readBytesCount;
         private System.Windows.Forms.Button readBytesButton;
         private System.Windows.Forms.ComboBox bytesTextBox;
-        private System.Windows.Forms.Label label13;
+        private System.Windows.Forms.Label labelPowerDelivery;
         private System.Windows.Forms.CheckBox checkResume;
-        private System.Windows.Forms.TextBox textBox5;
-        private System.Windows.Forms.TextBox textBox6;
+        private System.Windows.Forms.TextBox textSelectMethod;
+        private System.Windows.Forms.TextBox textSkipROMWarning;
         private System.Windows.Forms.CheckBox checkOverdrive;
         private System.Windows.Forms.ComboBox comboOverdrive;
         private System.Windows.Forms.MainMenu mainMenu1;
-        private System.Windows.Forms.MenuItem menuItem1;
-        private System.Windows.Forms.MenuItem menuItem2;
+        private System.Windows.Forms.MenuItem menuFile;
+        private System.Windows.Forms.MenuItem menuItemExit;
         private System.Windows.Forms.Button buttonOpenAdapter;
         /// <summary>
         /// Starts true and is cleared by the first write, so only that first write gets its own
@@ -101,7 +101,7 @@ namespace OneWireIO
         private System.Windows.Forms.ComboBox comboSpeed;
         private System.Windows.Forms.Button readBitButton;
         private System.Windows.Forms.TextBox textBoxROM;
-        private System.Windows.Forms.Label label19;
+        private System.Windows.Forms.Label labelROM;
         private System.Windows.Forms.Button strongPullupBitButton;
         private System.Windows.Forms.Button searchROMNextButton;
         /// <summary>
@@ -110,15 +110,15 @@ namespace OneWireIO
         /// </summary>
         private byte[] memimage;
         private byte[] romimage;
-        private System.Windows.Forms.MenuItem menuItem34;
-        private System.Windows.Forms.Button button1;
-        private System.Windows.Forms.Button button2;
+        private System.Windows.Forms.MenuItem menuItemClearLog;
+        private System.Windows.Forms.Button readROMButton;
+        private System.Windows.Forms.Button resumeButton;
         /// <summary>
         /// Shared accumulator for do_crc8; each run has to zero it first.
         /// </summary>
         private int crc8;
         private System.Windows.Forms.TextBox searchCommandText;
-        private System.Windows.Forms.Label label20;
+        private System.Windows.Forms.Label labelSearchCommand;
 
         /// <summary>
         /// Search state kept between OWSearch calls. ROM_NO holds the last ROM found,
@@ -132,7 +132,7 @@ namespace OneWireIO
         private int lasttab;
 
 
-        private System.Windows.Forms.MenuItem menuItem3;
+        private System.Windows.Forms.MenuItem menuItemSeparator;
         /// <summary>
         /// Shared accumulator for do_crc16; each run has to zero it first.
         /// </summary>
@@ -159,10 +159,10 @@ namespace OneWireIO
         private System.Windows.Forms.GroupBox AdapterGroup;
         private System.Windows.Forms.GroupBox KeyGroup;
         private System.Windows.Forms.RichTextBox logKey;
-        private System.Windows.Forms.Button button3;
-        private System.Windows.Forms.Button button4;
+        private System.Windows.Forms.Button button7VPulse;
+        private System.Windows.Forms.Button buttonPOR;
         private System.Windows.Forms.MenuItem menuItemRunScript;
-        private System.Windows.Forms.MenuItem menuItem4;
+        private System.Windows.Forms.MenuItem menuScript;
         private System.Windows.Forms.MenuItem menuItemSaveScript;
         private System.Windows.Forms.Button buttonRepeatScript;
         private System.Windows.Forms.NumericUpDown repeatScriptCount;
@@ -544,26 +544,26 @@ namespace OneWireIO
             this.readBytesButton = new System.Windows.Forms.Button();
             this.bytesTextBox = new System.Windows.Forms.ComboBox();
             this.mainMenu1 = new System.Windows.Forms.MainMenu(this.components);
-            this.menuItem1 = new System.Windows.Forms.MenuItem();
-            this.menuItem34 = new System.Windows.Forms.MenuItem();
-            this.menuItem33 = new System.Windows.Forms.MenuItem();
-            this.menuItem3 = new System.Windows.Forms.MenuItem();
-            this.menuItem2 = new System.Windows.Forms.MenuItem();
-            this.menuItem4 = new System.Windows.Forms.MenuItem();
+            this.menuFile = new System.Windows.Forms.MenuItem();
+            this.menuItemClearLog = new System.Windows.Forms.MenuItem();
+            this.menuItemCopyLog = new System.Windows.Forms.MenuItem();
+            this.menuItemSeparator = new System.Windows.Forms.MenuItem();
+            this.menuItemExit = new System.Windows.Forms.MenuItem();
+            this.menuScript = new System.Windows.Forms.MenuItem();
             this.menuItemRunScript = new System.Windows.Forms.MenuItem();
             this.menuItemSaveScript = new System.Windows.Forms.MenuItem();
             this.menuHelp = new System.Windows.Forms.MenuItem();
             this.resetButton = new System.Windows.Forms.Button();
-            this.label1 = new System.Windows.Forms.Label();
+            this.labelReadBytes = new System.Windows.Forms.Label();
             this.oneBitButton = new System.Windows.Forms.Button();
             this.zeroBitButton = new System.Windows.Forms.Button();
             this.ROMGroup = new System.Windows.Forms.GroupBox();
-            this.label20 = new System.Windows.Forms.Label();
+            this.labelSearchCommand = new System.Windows.Forms.Label();
             this.searchCommandText = new System.Windows.Forms.TextBox();
-            this.button2 = new System.Windows.Forms.Button();
-            this.button1 = new System.Windows.Forms.Button();
+            this.resumeButton = new System.Windows.Forms.Button();
+            this.readROMButton = new System.Windows.Forms.Button();
             this.searchROMNextButton = new System.Windows.Forms.Button();
-            this.label19 = new System.Windows.Forms.Label();
+            this.labelROM = new System.Windows.Forms.Label();
             this.textBoxROM = new System.Windows.Forms.TextBox();
             this.strongPullupBitButton = new System.Windows.Forms.Button();
             this.setPowerNormalButton = new System.Windows.Forms.Button();
@@ -582,29 +582,29 @@ namespace OneWireIO
             this.textOverdrive = new System.Windows.Forms.TextBox();
             this.comboOverdrive = new System.Windows.Forms.ComboBox();
             this.checkOverdrive = new System.Windows.Forms.CheckBox();
-            this.textBox6 = new System.Windows.Forms.TextBox();
-            this.textBox5 = new System.Windows.Forms.TextBox();
+            this.textSkipROMWarning = new System.Windows.Forms.TextBox();
+            this.textSelectMethod = new System.Windows.Forms.TextBox();
             this.comboSelectMethod = new System.Windows.Forms.ComboBox();
             this.checkResume = new System.Windows.Forms.CheckBox();
             this.AdapterGroup = new System.Windows.Forms.GroupBox();
             this.autoOpenCheck = new System.Windows.Forms.CheckBox();
-            this.textBox4 = new System.Windows.Forms.TextBox();
+            this.textStatus = new System.Windows.Forms.TextBox();
             this.textAdapterOpen = new System.Windows.Forms.TextBox();
             this.buttonOpenAdapter = new System.Windows.Forms.Button();
             this.portCombo = new System.Windows.Forms.ComboBox();
             this.textAdapterPartNum = new System.Windows.Forms.TextBox();
-            this.textBox3 = new System.Windows.Forms.TextBox();
-            this.textBox2 = new System.Windows.Forms.TextBox();
-            this.textBox1 = new System.Windows.Forms.TextBox();
+            this.textPort = new System.Windows.Forms.TextBox();
+            this.textPartNumber = new System.Windows.Forms.TextBox();
+            this.textAdapterType = new System.Windows.Forms.TextBox();
             this.adapterCombo = new System.Windows.Forms.ComboBox();
             this.tabRaw = new System.Windows.Forms.TabPage();
             this.lowLevelBox = new System.Windows.Forms.GroupBox();
             this.checkBoxHideLog = new System.Windows.Forms.CheckBox();
             this.repeatScriptCount = new System.Windows.Forms.NumericUpDown();
             this.buttonRepeatScript = new System.Windows.Forms.Button();
-            this.button4 = new System.Windows.Forms.Button();
-            this.button3 = new System.Windows.Forms.Button();
-            this.label13 = new System.Windows.Forms.Label();
+            this.buttonPOR = new System.Windows.Forms.Button();
+            this.button7VPulse = new System.Windows.Forms.Button();
+            this.labelPowerDelivery = new System.Windows.Forms.Label();
             this.readBitButton = new System.Windows.Forms.Button();
             this.comboSpeed = new System.Windows.Forms.ComboBox();
             this.button12VPulse = new System.Windows.Forms.Button();
@@ -758,50 +758,50 @@ namespace OneWireIO
             // mainMenu1
             // 
             this.mainMenu1.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
-            this.menuItem1,
-            this.menuItem4,
+            this.menuFile,
+            this.menuScript,
             this.menuHelp});
             // 
-            // menuItem1
+            // menuFile
             // 
-            this.menuItem1.Index = 0;
-            this.menuItem1.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
-            this.menuItem34,
-            this.menuItem33,
-            this.menuItem3,
-            this.menuItem2});
-            this.menuItem1.Text = "File";
+            this.menuFile.Index = 0;
+            this.menuFile.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
+            this.menuItemClearLog,
+            this.menuItemCopyLog,
+            this.menuItemSeparator,
+            this.menuItemExit});
+            this.menuFile.Text = "File";
             // 
-            // menuItem34
+            // menuItemClearLog
             // 
-            this.menuItem34.Index = 0;
-            this.menuItem34.Text = "Clear Log";
-            this.menuItem34.Click += new System.EventHandler(this.menuItem34_Click);
+            this.menuItemClearLog.Index = 0;
+            this.menuItemClearLog.Text = "Clear Log";
+            this.menuItemClearLog.Click += new System.EventHandler(this.menuItemClearLog_Click);
             // 
-            // menuItem33
+            // menuItemCopyLog
             // 
-            this.menuItem33.Index = 1;
-            this.menuItem33.Text = "Copy Log to Clipboard";
-            this.menuItem33.Click += new System.EventHandler(this.menuItem33_Click);
+            this.menuItemCopyLog.Index = 1;
+            this.menuItemCopyLog.Text = "Copy Log to Clipboard";
+            this.menuItemCopyLog.Click += new System.EventHandler(this.menuItemCopyLog_Click);
             // 
-            // menuItem3
+            // menuItemSeparator
             // 
-            this.menuItem3.Index = 2;
-            this.menuItem3.Text = "-";
+            this.menuItemSeparator.Index = 2;
+            this.menuItemSeparator.Text = "-";
             // 
-            // menuItem2
+            // menuItemExit
             // 
-            this.menuItem2.Index = 3;
-            this.menuItem2.Text = "Exit";
-            this.menuItem2.Click += new System.EventHandler(this.menuItem2_Click);
+            this.menuItemExit.Index = 3;
+            this.menuItemExit.Text = "Exit";
+            this.menuItemExit.Click += new System.EventHandler(this.menuItemExit_Click);
             // 
-            // menuItem4
+            // menuScript
             // 
-            this.menuItem4.Index = 1;
-            this.menuItem4.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
+            this.menuScript.Index = 1;
+            this.menuScript.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
             this.menuItemRunScript,
             this.menuItemSaveScript});
-            this.menuItem4.Text = "Script";
+            this.menuScript.Text = "Script";
             // 
             // menuItemRunScript
             // 
@@ -830,15 +830,15 @@ namespace OneWireIO
             this.resetButton.Text = "1-Wire Reset";
             this.resetButton.Click += new System.EventHandler(this.resetButton_Click);
             // 
-            // label1
+            // labelReadBytes
             // 
-            this.label1.Location = new System.Drawing.Point(168, 48);
-            this.label1.Name = "label1";
-            this.label1.Size = new System.Drawing.Size(80, 24);
-            this.label1.TabIndex = 18;
-            this.label1.Text = "Number of Bytes to Read";
-            this.label1.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
-            this.label1.Click += new System.EventHandler(this.label1_Click);
+            this.labelReadBytes.Location = new System.Drawing.Point(168, 48);
+            this.labelReadBytes.Name = "labelReadBytes";
+            this.labelReadBytes.Size = new System.Drawing.Size(80, 24);
+            this.labelReadBytes.TabIndex = 18;
+            this.labelReadBytes.Text = "Number of Bytes to Read";
+            this.labelReadBytes.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
+            this.labelReadBytes.Click += new System.EventHandler(this.labelReadBytes_Click);
             // 
             // oneBitButton
             // 
@@ -860,12 +860,12 @@ namespace OneWireIO
             // 
             // ROMGroup
             // 
-            this.ROMGroup.Controls.Add(this.label20);
+            this.ROMGroup.Controls.Add(this.labelSearchCommand);
             this.ROMGroup.Controls.Add(this.searchCommandText);
-            this.ROMGroup.Controls.Add(this.button2);
-            this.ROMGroup.Controls.Add(this.button1);
+            this.ROMGroup.Controls.Add(this.resumeButton);
+            this.ROMGroup.Controls.Add(this.readROMButton);
             this.ROMGroup.Controls.Add(this.searchROMNextButton);
-            this.ROMGroup.Controls.Add(this.label19);
+            this.ROMGroup.Controls.Add(this.labelROM);
             this.ROMGroup.Controls.Add(this.textBoxROM);
             this.ROMGroup.Controls.Add(this.onewireSearchButton);
             this.ROMGroup.Controls.Add(this.resetODSkipROMButton);
@@ -879,14 +879,14 @@ namespace OneWireIO
             this.ROMGroup.TabStop = false;
             this.ROMGroup.Text = "ROM Level";
             // 
-            // label20
+            // labelSearchCommand
             // 
-            this.label20.Location = new System.Drawing.Point(328, 48);
-            this.label20.Name = "label20";
-            this.label20.Size = new System.Drawing.Size(56, 24);
-            this.label20.TabIndex = 27;
-            this.label20.Text = "Search Command";
-            this.label20.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
+            this.labelSearchCommand.Location = new System.Drawing.Point(328, 48);
+            this.labelSearchCommand.Name = "labelSearchCommand";
+            this.labelSearchCommand.Size = new System.Drawing.Size(56, 24);
+            this.labelSearchCommand.TabIndex = 27;
+            this.labelSearchCommand.Text = "Search Command";
+            this.labelSearchCommand.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
             // 
             // searchCommandText
             // 
@@ -896,23 +896,23 @@ namespace OneWireIO
             this.searchCommandText.TabIndex = 26;
             this.searchCommandText.Text = "F0";
             // 
-            // button2
+            // resumeButton
             // 
-            this.button2.Location = new System.Drawing.Point(296, 80);
-            this.button2.Name = "button2";
-            this.button2.Size = new System.Drawing.Size(136, 24);
-            this.button2.TabIndex = 25;
-            this.button2.Text = "Reset - Resume";
-            this.button2.Click += new System.EventHandler(this.button2_Click);
+            this.resumeButton.Location = new System.Drawing.Point(296, 80);
+            this.resumeButton.Name = "resumeButton";
+            this.resumeButton.Size = new System.Drawing.Size(136, 24);
+            this.resumeButton.TabIndex = 25;
+            this.resumeButton.Text = "Reset - Resume";
+            this.resumeButton.Click += new System.EventHandler(this.resumeButton_Click);
             // 
-            // button1
+            // readROMButton
             // 
-            this.button1.Location = new System.Drawing.Point(296, 112);
-            this.button1.Name = "button1";
-            this.button1.Size = new System.Drawing.Size(136, 24);
-            this.button1.TabIndex = 24;
-            this.button1.Text = "Reset - Read ROM";
-            this.button1.Click += new System.EventHandler(this.button1_Click_2);
+            this.readROMButton.Location = new System.Drawing.Point(296, 112);
+            this.readROMButton.Name = "readROMButton";
+            this.readROMButton.Size = new System.Drawing.Size(136, 24);
+            this.readROMButton.TabIndex = 24;
+            this.readROMButton.Text = "Reset - Read ROM";
+            this.readROMButton.Click += new System.EventHandler(this.readROMButton_Click);
             // 
             // searchROMNextButton
             // 
@@ -923,15 +923,15 @@ namespace OneWireIO
             this.searchROMNextButton.Text = "Reset - Search-ROM (next)";
             this.searchROMNextButton.Click += new System.EventHandler(this.searchROMNextButton_Click);
             // 
-            // label19
+            // labelROM
             // 
-            this.label19.Location = new System.Drawing.Point(8, 16);
-            this.label19.Name = "label19";
-            this.label19.Size = new System.Drawing.Size(240, 24);
-            this.label19.TabIndex = 22;
-            this.label19.Text = "ROM to use with ROM commands                  (auto filled with Search-ROM and" +
+            this.labelROM.Location = new System.Drawing.Point(8, 16);
+            this.labelROM.Name = "labelROM";
+            this.labelROM.Size = new System.Drawing.Size(240, 24);
+            this.labelROM.TabIndex = 22;
+            this.labelROM.Text = "ROM to use with ROM commands                  (auto filled with Search-ROM and" +
                 " Read-ROM)";
-            this.label19.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
+            this.labelROM.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
             // 
             // textBoxROM
             // 
@@ -1026,8 +1026,8 @@ namespace OneWireIO
             this.DeviceGroup.Controls.Add(this.textOverdrive);
             this.DeviceGroup.Controls.Add(this.comboOverdrive);
             this.DeviceGroup.Controls.Add(this.checkOverdrive);
-            this.DeviceGroup.Controls.Add(this.textBox6);
-            this.DeviceGroup.Controls.Add(this.textBox5);
+            this.DeviceGroup.Controls.Add(this.textSkipROMWarning);
+            this.DeviceGroup.Controls.Add(this.textSelectMethod);
             this.DeviceGroup.Controls.Add(this.comboSelectMethod);
             this.DeviceGroup.Controls.Add(this.checkResume);
             this.DeviceGroup.Location = new System.Drawing.Point(8, 152);
@@ -1136,27 +1136,27 @@ namespace OneWireIO
             this.checkOverdrive.Text = "Use \'Overdrive\' speed when possible";
             this.checkOverdrive.CheckedChanged += new System.EventHandler(this.checkOverdrive_CheckedChanged);
             // 
-            // textBox6
+            // textSkipROMWarning
             // 
-            this.textBox6.BorderStyle = System.Windows.Forms.BorderStyle.None;
-            this.textBox6.Location = new System.Drawing.Point(152, 48);
-            this.textBox6.Multiline = true;
-            this.textBox6.Name = "textBox6";
-            this.textBox6.ReadOnly = true;
-            this.textBox6.Size = new System.Drawing.Size(312, 24);
-            this.textBox6.TabIndex = 37;
-            this.textBox6.Text = "WARNING, use SKIP-ROM only on networks with only 1 device!";
+            this.textSkipROMWarning.BorderStyle = System.Windows.Forms.BorderStyle.None;
+            this.textSkipROMWarning.Location = new System.Drawing.Point(152, 48);
+            this.textSkipROMWarning.Multiline = true;
+            this.textSkipROMWarning.Name = "textSkipROMWarning";
+            this.textSkipROMWarning.ReadOnly = true;
+            this.textSkipROMWarning.Size = new System.Drawing.Size(312, 24);
+            this.textSkipROMWarning.TabIndex = 37;
+            this.textSkipROMWarning.Text = "WARNING, use SKIP-ROM only on networks with only 1 device!";
             // 
-            // textBox5
+            // textSelectMethod
             // 
-            this.textBox5.BorderStyle = System.Windows.Forms.BorderStyle.None;
-            this.textBox5.Location = new System.Drawing.Point(32, 24);
-            this.textBox5.Multiline = true;
-            this.textBox5.Name = "textBox5";
-            this.textBox5.ReadOnly = true;
-            this.textBox5.Size = new System.Drawing.Size(120, 16);
-            this.textBox5.TabIndex = 31;
-            this.textBox5.Text = "ROM Selection Method";
+            this.textSelectMethod.BorderStyle = System.Windows.Forms.BorderStyle.None;
+            this.textSelectMethod.Location = new System.Drawing.Point(32, 24);
+            this.textSelectMethod.Multiline = true;
+            this.textSelectMethod.Name = "textSelectMethod";
+            this.textSelectMethod.ReadOnly = true;
+            this.textSelectMethod.Size = new System.Drawing.Size(120, 16);
+            this.textSelectMethod.TabIndex = 31;
+            this.textSelectMethod.Text = "ROM Selection Method";
             // 
             // comboSelectMethod
             // 
@@ -1181,14 +1181,14 @@ namespace OneWireIO
             // AdapterGroup
             // 
             this.AdapterGroup.Controls.Add(this.autoOpenCheck);
-            this.AdapterGroup.Controls.Add(this.textBox4);
+            this.AdapterGroup.Controls.Add(this.textStatus);
             this.AdapterGroup.Controls.Add(this.textAdapterOpen);
             this.AdapterGroup.Controls.Add(this.buttonOpenAdapter);
             this.AdapterGroup.Controls.Add(this.portCombo);
             this.AdapterGroup.Controls.Add(this.textAdapterPartNum);
-            this.AdapterGroup.Controls.Add(this.textBox3);
-            this.AdapterGroup.Controls.Add(this.textBox2);
-            this.AdapterGroup.Controls.Add(this.textBox1);
+            this.AdapterGroup.Controls.Add(this.textPort);
+            this.AdapterGroup.Controls.Add(this.textPartNumber);
+            this.AdapterGroup.Controls.Add(this.textAdapterType);
             this.AdapterGroup.Controls.Add(this.adapterCombo);
             this.AdapterGroup.Location = new System.Drawing.Point(8, 8);
             this.AdapterGroup.Name = "AdapterGroup";
@@ -1205,16 +1205,16 @@ namespace OneWireIO
             this.autoOpenCheck.TabIndex = 37;
             this.autoOpenCheck.Text = "Auto-Open";
             // 
-            // textBox4
+            // textStatus
             // 
-            this.textBox4.BorderStyle = System.Windows.Forms.BorderStyle.None;
-            this.textBox4.Location = new System.Drawing.Point(184, 80);
-            this.textBox4.Multiline = true;
-            this.textBox4.Name = "textBox4";
-            this.textBox4.ReadOnly = true;
-            this.textBox4.Size = new System.Drawing.Size(96, 16);
-            this.textBox4.TabIndex = 36;
-            this.textBox4.Text = "Status";
+            this.textStatus.BorderStyle = System.Windows.Forms.BorderStyle.None;
+            this.textStatus.Location = new System.Drawing.Point(184, 80);
+            this.textStatus.Multiline = true;
+            this.textStatus.Name = "textStatus";
+            this.textStatus.ReadOnly = true;
+            this.textStatus.Size = new System.Drawing.Size(96, 16);
+            this.textStatus.TabIndex = 36;
+            this.textStatus.Text = "Status";
             // 
             // textAdapterOpen
             // 
@@ -1257,38 +1257,38 @@ namespace OneWireIO
             this.textAdapterPartNum.TabIndex = 32;
             this.textAdapterPartNum.TextChanged += new System.EventHandler(this.textAdapterPartNum_TextChanged);
             // 
-            // textBox3
+            // textPort
             // 
-            this.textBox3.BorderStyle = System.Windows.Forms.BorderStyle.None;
-            this.textBox3.Location = new System.Drawing.Point(280, 24);
-            this.textBox3.Multiline = true;
-            this.textBox3.Name = "textBox3";
-            this.textBox3.ReadOnly = true;
-            this.textBox3.Size = new System.Drawing.Size(96, 16);
-            this.textBox3.TabIndex = 31;
-            this.textBox3.Text = "Adapter Port";
+            this.textPort.BorderStyle = System.Windows.Forms.BorderStyle.None;
+            this.textPort.Location = new System.Drawing.Point(280, 24);
+            this.textPort.Multiline = true;
+            this.textPort.Name = "textPort";
+            this.textPort.ReadOnly = true;
+            this.textPort.Size = new System.Drawing.Size(96, 16);
+            this.textPort.TabIndex = 31;
+            this.textPort.Text = "Adapter Port";
             // 
-            // textBox2
+            // textPartNumber
             // 
-            this.textBox2.BorderStyle = System.Windows.Forms.BorderStyle.None;
-            this.textBox2.Location = new System.Drawing.Point(152, 24);
-            this.textBox2.Multiline = true;
-            this.textBox2.Name = "textBox2";
-            this.textBox2.ReadOnly = true;
-            this.textBox2.Size = new System.Drawing.Size(96, 16);
-            this.textBox2.TabIndex = 30;
-            this.textBox2.Text = "Adapter Part #";
+            this.textPartNumber.BorderStyle = System.Windows.Forms.BorderStyle.None;
+            this.textPartNumber.Location = new System.Drawing.Point(152, 24);
+            this.textPartNumber.Multiline = true;
+            this.textPartNumber.Name = "textPartNumber";
+            this.textPartNumber.ReadOnly = true;
+            this.textPartNumber.Size = new System.Drawing.Size(96, 16);
+            this.textPartNumber.TabIndex = 30;
+            this.textPartNumber.Text = "Adapter Part #";
             // 
-            // textBox1
+            // textAdapterType
             // 
-            this.textBox1.BorderStyle = System.Windows.Forms.BorderStyle.None;
-            this.textBox1.Location = new System.Drawing.Point(32, 24);
-            this.textBox1.Multiline = true;
-            this.textBox1.Name = "textBox1";
-            this.textBox1.ReadOnly = true;
-            this.textBox1.Size = new System.Drawing.Size(96, 16);
-            this.textBox1.TabIndex = 29;
-            this.textBox1.Text = "Adapter Port Type";
+            this.textAdapterType.BorderStyle = System.Windows.Forms.BorderStyle.None;
+            this.textAdapterType.Location = new System.Drawing.Point(32, 24);
+            this.textAdapterType.Multiline = true;
+            this.textAdapterType.Name = "textAdapterType";
+            this.textAdapterType.ReadOnly = true;
+            this.textAdapterType.Size = new System.Drawing.Size(96, 16);
+            this.textAdapterType.TabIndex = 29;
+            this.textAdapterType.Text = "Adapter Port Type";
             // 
             // adapterCombo
             // 
@@ -1320,12 +1320,12 @@ namespace OneWireIO
             this.lowLevelBox.Controls.Add(this.checkBoxHideLog);
             this.lowLevelBox.Controls.Add(this.repeatScriptCount);
             this.lowLevelBox.Controls.Add(this.buttonRepeatScript);
-            this.lowLevelBox.Controls.Add(this.button4);
-            this.lowLevelBox.Controls.Add(this.button3);
+            this.lowLevelBox.Controls.Add(this.buttonPOR);
+            this.lowLevelBox.Controls.Add(this.button7VPulse);
             this.lowLevelBox.Controls.Add(this.readBitButton);
             this.lowLevelBox.Controls.Add(this.comboSpeed);
             this.lowLevelBox.Controls.Add(this.resetButton);
-            this.lowLevelBox.Controls.Add(this.label1);
+            this.lowLevelBox.Controls.Add(this.labelReadBytes);
             this.lowLevelBox.Controls.Add(this.readBytesButton);
             this.lowLevelBox.Controls.Add(this.readBytesCount);
             this.lowLevelBox.Controls.Add(this.bytesTextBox);
@@ -1335,7 +1335,7 @@ namespace OneWireIO
             this.lowLevelBox.Controls.Add(this.strongPullupButton);
             this.lowLevelBox.Controls.Add(this.strongPullupBitButton);
             this.lowLevelBox.Controls.Add(this.setPowerNormalButton);
-            this.lowLevelBox.Controls.Add(this.label13);
+            this.lowLevelBox.Controls.Add(this.labelPowerDelivery);
             this.lowLevelBox.Location = new System.Drawing.Point(8, 8);
             this.lowLevelBox.Name = "lowLevelBox";
             this.lowLevelBox.Size = new System.Drawing.Size(472, 227);
@@ -1383,32 +1383,32 @@ namespace OneWireIO
             this.buttonRepeatScript.Text = "Repeat Last Script";
             this.buttonRepeatScript.Click += new System.EventHandler(this.buttonRepeatScript_Click);
             // 
-            // button4
+            // buttonPOR
             // 
-            this.button4.Location = new System.Drawing.Point(199, 190);
-            this.button4.Name = "button4";
-            this.button4.Size = new System.Drawing.Size(136, 24);
-            this.button4.TabIndex = 23;
-            this.button4.Text = "POR (1 second)";
-            this.button4.Click += new System.EventHandler(this.button4_Click);
+            this.buttonPOR.Location = new System.Drawing.Point(199, 190);
+            this.buttonPOR.Name = "buttonPOR";
+            this.buttonPOR.Size = new System.Drawing.Size(136, 24);
+            this.buttonPOR.TabIndex = 23;
+            this.buttonPOR.Text = "POR (1 second)";
+            this.buttonPOR.Click += new System.EventHandler(this.buttonPOR_Click);
             // 
-            // button3
+            // button7VPulse
             // 
-            this.button3.Location = new System.Drawing.Point(55, 190);
-            this.button3.Name = "button3";
-            this.button3.Size = new System.Drawing.Size(136, 24);
-            this.button3.TabIndex = 22;
-            this.button3.Text = "7V Pulse (100ms)";
-            this.button3.Click += new System.EventHandler(this.button3_Click);
+            this.button7VPulse.Location = new System.Drawing.Point(55, 190);
+            this.button7VPulse.Name = "button7VPulse";
+            this.button7VPulse.Size = new System.Drawing.Size(136, 24);
+            this.button7VPulse.TabIndex = 22;
+            this.button7VPulse.Text = "7V Pulse (100ms)";
+            this.button7VPulse.Click += new System.EventHandler(this.button7VPulse_Click);
             // 
-            // label13
+            // labelPowerDelivery
             // 
-            this.label13.Location = new System.Drawing.Point(6, 147);
-            this.label13.Name = "label13";
-            this.label13.Size = new System.Drawing.Size(55, 32);
-            this.label13.TabIndex = 21;
-            this.label13.Text = "Power Delivery:";
-            this.label13.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
+            this.labelPowerDelivery.Location = new System.Drawing.Point(6, 147);
+            this.labelPowerDelivery.Name = "labelPowerDelivery";
+            this.labelPowerDelivery.Size = new System.Drawing.Size(55, 32);
+            this.labelPowerDelivery.TabIndex = 21;
+            this.labelPowerDelivery.Text = "Power Delivery:";
+            this.labelPowerDelivery.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
             // 
             // readBitButton
             // 
@@ -1972,7 +1972,7 @@ namespace OneWireIO
         ///
         /// Get Exit clicked event handler.
         /// 
-        private void menuItem2_Click(object sender, System.EventArgs e)
+        private void menuItemExit_Click(object sender, System.EventArgs e)
         {
             Close();
         }
@@ -2155,7 +2155,7 @@ namespace OneWireIO
 
         #endregion
 
-        private void label1_Click(object sender, EventArgs e)
+        private void labelReadBytes_Click(object sender, EventArgs e)
         {
             string clip = "";
             // The log's first two lines, or as many as it has.
@@ -2170,7 +2170,7 @@ namespace OneWireIO
 
         }
 
-        private void menuItem33_Click(object sender, System.EventArgs e)
+        private void menuItemCopyLog_Click(object sender, System.EventArgs e)
         {
             // SelectAll() selects nothing under Mono when the log ends with a line break
             oneWireIOTextBox.Select(0, oneWireIOTextBox.TextLength);
@@ -3422,12 +3422,12 @@ namespace OneWireIO
 
         }
 
-        private void menuItem34_Click(object sender, EventArgs e)
+        private void menuItemClearLog_Click(object sender, EventArgs e)
         {
             oneWireIOTextBox.Clear();
         }
 
-        private void button1_Click_2(object sender, EventArgs e)
+        private void readROMButton_Click(object sender, EventArgs e)
         {
             byte[] num = new byte[8];
             try
@@ -3471,7 +3471,7 @@ namespace OneWireIO
 
         }
 
-        private void button2_Click(object sender, EventArgs e)
+        private void resumeButton_Click(object sender, EventArgs e)
         {
 
             try
@@ -3587,7 +3587,7 @@ namespace OneWireIO
                 bytesTextBox.SelectionLength = 2;
         }
 
-        private void button3_Click(object sender, EventArgs e)
+        private void button7VPulse_Click(object sender, EventArgs e)
         {
             statusWrite("", COMMENT_COLOR);
             statusWriteLN("// 7V Pulse", COMMENT_COLOR);
@@ -3602,7 +3602,7 @@ namespace OneWireIO
             }
         }
 
-        private void button4_Click(object sender, EventArgs e)
+        private void buttonPOR_Click(object sender, EventArgs e)
         {
             statusWrite("", COMMENT_COLOR);
             statusWriteLN("// POR, 1 second", COMMENT_COLOR);

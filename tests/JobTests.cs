@@ -91,14 +91,14 @@ namespace OneWireIO.Tests
         {
             using (OneWireIO form = Open(Rom2))
             {
-                form.Press("button1");
+                form.Press("readROMButton");
                 Assert.Equal(Rom2, form.Get<TextBox>("textBoxROM").Text);
                 Assert.Contains("RP 33 [2D] [B1] [36] [07] [00] [00] [00] [79]", form.Log());
                 Assert.Contains("// CRC8 in ROM verified", form.Log());
             }
             using (OneWireIO form = Open(Rom1, Rom2))
             {
-                form.Press("button1");
+                form.Press("readROMButton");
                 Assert.Contains("<< ERROR, CRC8 in ROM is invalid", form.Log());
             }
         }
@@ -116,7 +116,7 @@ namespace OneWireIO.Tests
                 form.Get<TextBox>("textBoxROM").Text = Rom2;
                 form.Press("resetODMatchROMButton");
                 Assert.Equal(1, speed.SelectedIndex);
-                form.Press("button1");
+                form.Press("readROMButton");
                 Assert.Contains("<OVR> RP 33 [2D] [B1] [36] [07] [00] [00] [00] [79]", form.Log());
             }
         }
@@ -129,7 +129,7 @@ namespace OneWireIO.Tests
                 form.Get<TextBox>("textBoxROM").Text = Rom1;
                 form.Press("resetSkipROMbutton");
                 form.Press("resetMatchROMButton");
-                form.Press("button2");
+                form.Press("resumeButton");
                 Assert.Contains("RP CC", form.Log());
                 Assert.Contains("RP 55 " + Rom1, form.Log());
                 Assert.Contains("RP A5", form.Log());
@@ -177,11 +177,11 @@ namespace OneWireIO.Tests
         {
             using (OneWireIO form = Open(Rom2))
             {
-                form.Press("button1");
+                form.Press("readROMButton");
                 Assert.EndsWith("\n", form.Log());
-                form.Get<MenuItem>("menuItem33").PerformClick();
+                form.Get<MenuItem>("menuItemCopyLog").PerformClick();
                 Assert.Equal(form.Log().Replace("\r", ""), Clipboard.GetText().Replace("\r", ""));
-                form.Get<MenuItem>("menuItem34").PerformClick();
+                form.Get<MenuItem>("menuItemClearLog").PerformClick();
                 Assert.Equal("", form.Log());
             }
         }
