@@ -1688,8 +1688,8 @@ namespace OneWireIO
 
                     for (int i = 0; i < nums.Length; i++)
                     {
-                        statusWrite(((int)nums[i]).ToString("X2") + " ", TX_COLOR);
-                        adapter.PutByte((int)nums[i]);
+                        statusWrite(nums[i].ToString("X2") + " ", TX_COLOR);
+                        adapter.PutByte(nums[i]);
                         // afterbyte was set when power delivery was armed. The pull-up follows the
                         // first byte sent, so the tag is logged once and the flag cleared.
                         if (afterbyte)
@@ -2157,9 +2157,8 @@ namespace OneWireIO
 
         private void labelReadBytes_Click(object sender, EventArgs e)
         {
-            string clip = "";
             // The log's first two lines, or as many as it has.
-            clip = String.Join(Environment.NewLine, oneWireIOTextBox.Lines, 0,
+            string clip = String.Join(Environment.NewLine, oneWireIOTextBox.Lines, 0,
                                Math.Min(2, oneWireIOTextBox.Lines.Length));
             Clipboard.SetDataObject(clip, true);
         }
@@ -2729,7 +2728,7 @@ namespace OneWireIO
             {
                 if ((crc8 & 1) == 1)
                 {
-                    crc8 = ((crc8 >> 1) ^ (int)0x8c);
+                    crc8 = ((crc8 >> 1) ^ 0x8c);
                 }
                 else
                 {
@@ -3009,10 +3008,9 @@ namespace OneWireIO
 
         private byte[] toByteArray(string strData)
         {
-            string s = strData;
             // Each piece is parsed as hex, and a value wider than a byte keeps its low byte (1FF
             // gives FFh). One unparsable piece makes the whole result empty.
-            string[] items = s.Split(new char[] { ' ', '\r', '\n' });
+            string[] items = strData.Split(new char[] { ' ', '\r', '\n' });
             ArrayList bytes = new ArrayList(items.Length);
             try
             {
