@@ -68,7 +68,7 @@ namespace OneWireIO
         private System.Windows.Forms.TextBox textSkipROMWarning;
         private System.Windows.Forms.CheckBox checkOverdrive;
         private System.Windows.Forms.ComboBox comboOverdrive;
-        private System.Windows.Forms.MainMenu mainMenu1;
+        private System.Windows.Forms.MainMenu mainMenu;
         private System.Windows.Forms.MenuItem menuFile;
         private System.Windows.Forms.MenuItem menuItemExit;
         private System.Windows.Forms.Button buttonOpenAdapter;
@@ -543,7 +543,7 @@ namespace OneWireIO
             this.readBytesCount = new System.Windows.Forms.NumericUpDown();
             this.readBytesButton = new System.Windows.Forms.Button();
             this.bytesTextBox = new System.Windows.Forms.ComboBox();
-            this.mainMenu1 = new System.Windows.Forms.MainMenu(this.components);
+            this.mainMenu = new System.Windows.Forms.MainMenu(this.components);
             this.menuFile = new System.Windows.Forms.MenuItem();
             this.menuItemClearLog = new System.Windows.Forms.MenuItem();
             this.menuItemCopyLog = new System.Windows.Forms.MenuItem();
@@ -755,9 +755,9 @@ namespace OneWireIO
             this.bytesTextBox.DoubleClick += new System.EventHandler(this.bytesTextBox_DoubleClick);
             this.bytesTextBox.Click += new System.EventHandler(this.bytesTextBox_Click);
             // 
-            // mainMenu1
+            // mainMenu
             // 
-            this.mainMenu1.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
+            this.mainMenu.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
             this.menuFile,
             this.menuScript,
             this.menuHelp});
@@ -1446,7 +1446,7 @@ namespace OneWireIO
             this.Controls.Add(this.tabControl);
             this.Controls.Add(this.StatusBar);
             this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
-            this.Menu = this.mainMenu1;
+            this.Menu = this.mainMenu;
             this.MinimumSize = new System.Drawing.Size(424, 450);
             this.Name = "OneWireIO";
             this.Text = "DS2431 Evaluation Program";
