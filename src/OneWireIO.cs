@@ -3089,10 +3089,10 @@ namespace OneWireIO
                     LastFamilyDiscrepancy = 0;
                 }
 
-                // rom_byte_number is the 1-based bit position 1..64, not a byte index, and reaches
+                // id_bit_number is the 1-based bit position 1..64, not a byte index, and reaches
                 // 65 after a full pass. ROM_BYTE_NUM and ROM_BYTE_MASK address the same bit, least
                 // significant bit of byte 0 first.
-                int rom_byte_number = 1;
+                int id_bit_number = 1;
                 int LastZero = 0;
                 int search_result = 0;
                 int ROM_BYTE_NUM = 0;
@@ -3156,7 +3156,7 @@ namespace OneWireIO
                         else statusWrite("[0] ", RX_COLOR);
 
                         // Both bits 1 means no device answered at this position. The loop stops
-                        // early with rom_byte_number below 65, so the pass is reported as not
+                        // early with id_bit_number below 65, so the pass is reported as not
                         // finding a device and the state is cleared below.
                         if (a == true && b == true)
                         {
@@ -3177,7 +3177,7 @@ namespace OneWireIO
                             {
                                 // if this discrepancy if before the Last Discrepancy
                                 // on a previous next then pick the same as last time
-                                if (rom_byte_number < LastDiscrepancy)
+                                if (id_bit_number < LastDiscrepancy)
                                 {
                                     if ((ROM_NO[ROM_BYTE_NUM] & ROM_BYTE_MASK) > 0)
                                         search_direction = true;
@@ -3187,7 +3187,7 @@ namespace OneWireIO
                                 else
                                 {
                                     // if equal to last pick 1, if not then pick 0
-                                    if (rom_byte_number == LastDiscrepancy)
+                                    if (id_bit_number == LastDiscrepancy)
                                         search_direction = true;
                                     else
                                         search_direction = false;
@@ -3202,7 +3202,7 @@ namespace OneWireIO
                                     // later fork, recording it here. A repeated earlier fork that
                                     // had 0 also lands here. Positions below 9 lie in byte 0,
                                     // hence the family update.
-                                    LastZero = rom_byte_number;
+                                    LastZero = id_bit_number;
 
                                     // check for Last discrepancy in family
                                     if (LastZero < 9)
@@ -3211,8 +3211,8 @@ namespace OneWireIO
                             }
                         }
 
-                        // set or clear the bit in the ROM byte rom_byte_number
-                        // with mask rom_byte_mask
+                        // set or clear the bit in the ROM byte ROM_BYTE_NUM
+                        // with mask ROM_BYTE_MASK
                         if (search_direction == true)
                         {
                             ROM_NO[ROM_BYTE_NUM] |= ROM_BYTE_MASK;
@@ -3228,8 +3228,8 @@ namespace OneWireIO
                         statusWrite(((search_direction == true) ? 1 : 0).ToString() + " ", TX_COLOR);
                         #endregion
 
-                        // increment the byte counter
-                        rom_byte_number++;
+                        // increment the bit counter
+                        id_bit_number++;
 
                         // shift the bit mask left
                         ROM_BYTE_MASK <<= 1;
@@ -3253,7 +3253,7 @@ namespace OneWireIO
 
 
                     // if the search was successful then
-                    if ((rom_byte_number >= 65) &&
+                    if ((id_bit_number >= 65) &&
                         crc8 == 0)
                     {
                         // LastZero is the deepest fork where 0 was taken, and the next pass flips
