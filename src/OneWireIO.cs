@@ -3094,7 +3094,6 @@ namespace OneWireIO
                 // significant bit of byte 0 first.
                 int id_bit_number = 1;
                 int LastZero = 0;
-                int search_result = 0;
                 int ROM_BYTE_NUM = 0;
                 byte ROM_BYTE_MASK = 1;
                 bool a, b, search_direction;
