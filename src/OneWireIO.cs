@@ -3792,21 +3792,20 @@ namespace OneWireIO
                                         continue;
 
                                     // check each character for an end character
-                                    char[] t = str.ToCharArray();
                                     int d = 0;
                                     for (int i = 0; i < str.Length; i++)
                                     {
                                         // if its an end character then count is complete
-                                        if (t[i] == '>') 
+                                        if (str[i] == '>') 
                                             break;
 
                                         // if its between '0' and '9' then add numerical value
-                                        if (t[i] >= '0' && t[i] <= '9')
+                                        if (str[i] >= '0' && str[i] <= '9')
                                         {
                                             // shift value by a base of 10
                                             d *= 10;
-                                            // add value of t[i]
-                                            d += t[i] - '0';
+                                            // add value of str[i]
+                                            d += str[i] - '0';
                                         }
                                     }
                                     statusWrite("<DELAY" + d.ToString()+"> ", TX_COLOR);
