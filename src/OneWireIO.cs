@@ -2961,13 +2961,13 @@ namespace OneWireIO
                         statusWrite("<SP_OFF> ", TX_COLOR);
                         #endregion
                         {
-                            int cnt = (byte)adapter.GetByte();
+                            int confirm = (byte)adapter.GetByte();
                             #region Comments
-                            statusWriteLN("[" + cnt.ToString("X2") + "] ", RX_COLOR);
+                            statusWriteLN("[" + confirm.ToString("X2") + "] ", RX_COLOR);
                             #endregion
                             // Only AAh or 55h count as a completed copy. memimage is updated only
                             // after that check passes.
-                            if (cnt == 0xAA || cnt == 0x55)
+                            if (confirm == 0xAA || confirm == 0x55)
                             {
                                 #region Comments
                                 statusWriteLN("// Confirmation byte toggle valid ", COMMENT_COLOR);
