@@ -3701,10 +3701,10 @@ namespace OneWireIO
                         {
                             if (p[c].Length == 0) continue;
 
-                            char[] words = p[c].ToCharArray();
+                            char[] chars = p[c].ToCharArray();
                             // Any token that starts with R resets the bus, so the logged RP and RN
                             // replay as plain resets.
-                            if (words[0] == 'R') // reset
+                            if (chars[0] == 'R') // reset
                             {
                                 statusWrite("R", TX_COLOR);
                                 DalSemi.OneWire.Adapter.OWResetResult presence = adapter.Reset();
@@ -3714,7 +3714,7 @@ namespace OneWireIO
                                 else
                                     statusWrite("N ", RX_COLOR);
                             }
-                            else if (words[0] == '<')
+                            else if (chars[0] == '<')
                             {
                                 if (p[c].StartsWith("<STD>"))
                                 {
@@ -3829,7 +3829,7 @@ namespace OneWireIO
                             // Length 3 is a bit read ([0], [1], [?]) and length 4 a byte read
                             // ([3C], [??]); other lengths are skipped. A ? in the second position
                             // reads without checking.
-                            if (words[0] == '[')
+                            if (chars[0] == '[')
                             {
                                 if (p[c].Length == 3)
                                 {
@@ -3846,13 +3846,13 @@ namespace OneWireIO
                                         else spNext = false;
                                     }
                                     bool bit = adapter.GetBit();
-                                    if (words[1] == '?')
+                                    if (chars[1] == '?')
                                     {
                                         if (bit)
                                             statusWrite("[1] ", RX_COLOR);
                                         else statusWrite("[0] ", RX_COLOR);
                                     }
-                                    else if ((bit == true && words[1] == '1') || (bit == false && words[1] == '0'))
+                                    else if ((bit == true && chars[1] == '1') || (bit == false && chars[1] == '0'))
                                     {
                                         if (bit)
                                             statusWrite("[1] ", RX_COLOR);
@@ -3879,7 +3879,7 @@ namespace OneWireIO
                                     }
                                     // get a byte and send what was specified
                                     int responce = adapter.GetByte();
-                                    if (words[1] == '?')
+                                    if (chars[1] == '?')
                                     {
                                         statusWrite("[" + responce.ToString("X2") + "] ", RX_COLOR);
                                     }
@@ -3899,7 +3899,7 @@ namespace OneWireIO
                                     }
                                 }
                             }
-                            else if ((words[0] >= '0' && words[0] <= '9') || (words[0] >= 'A' && words[0] <= 'F'))
+                            else if ((chars[0] >= '0' && chars[0] <= '9') || (chars[0] >= 'A' && chars[0] <= 'F'))
                             {
                                 // A single character is a bit write. Only 0 and 1 are sent; any
                                 // other hex digit sends nothing.
@@ -3916,12 +3916,12 @@ namespace OneWireIO
                                     }
 
                                     // send only one bit
-                                    if (words[0] == '0')
+                                    if (chars[0] == '0')
                                     {
                                         adapter.PutBit(false);
                                         statusWrite("0 ", TX_COLOR);
                                     }
-                                    else if (words[0] == '1')
+                                    else if (chars[0] == '1')
                                     {
                                         adapter.PutBit(true);
                                         statusWrite("1 ", TX_COLOR);
